@@ -154,7 +154,67 @@ namespace WebApplication2
 
             return oDt;
         }
-        
+
+        /// <summary>
+        /// Lists the notices of a company code; an empty code lists every notice. Returns null on error.
+        /// </summary>
+        public DataTable SelectData_공지사항(string p회사코드)
+        {
+            DataTable oDt = new DataTable("공지사항");
+            try
+            {
+                using (SqlCommand cmd = new SqlCommand("SP_TBA_공지사항_조회", connectionObj))
+                {
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.Parameters.Add("@IN_회사코드", SqlDbType.NVarChar).Value = p회사코드;
+                    ConnectionOpen();
+                    using (SqlDataAdapter oAdapter = new SqlDataAdapter(cmd))
+                    {
+                        oAdapter.Fill(oDt);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Console.WriteLine(ex.Message);
+                oDt = null;
+            }
+            finally
+            {
+                ConnectionClose();
+            }
+            return oDt;
+        }
+        /// <summary>
+        /// Lists the certificates on a drive; an empty drive lists every certificate. Returns null on error.
+        /// </summary>
+        public DataTable SelectData_Certificates(string pcerts_drive)
+        {
+            DataTable oDt = new DataTable("Certificates");
+            try
+            {
+                using (SqlCommand cmd = new SqlCommand("SP_TBA_인증서_조회", connectionObj))
+                {
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.Parameters.Add("@IN_certs_drive", SqlDbType.NVarChar).Value = pcerts_drive;
+                    ConnectionOpen();
+                    using (SqlDataAdapter oAdapter = new SqlDataAdapter(cmd))
+                    {
+                        oAdapter.Fill(oDt);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Console.WriteLine(ex.Message);
+                oDt = null;
+            }
+            finally
+            {
+                ConnectionClose();
+            }
+            return oDt;
+        }        
         /// <summary>
         /// Bulk-copies uploaded spreadsheet rows into TBA_업로드D. The table needs a 파일순번 column and
         /// columns named "Column" plus a number. Returns 1 on success and -1 on any failure.

@@ -1,0 +1,1 @@
+// Stand-in for the NuGet package Modernizr (not served here).
