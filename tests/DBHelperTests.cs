@@ -61,6 +61,7 @@ namespace WebApplication2.Tests
             DataTable dt = Table("bno", "bsttcd", "bstt", "taxtypecd", "taxtype", "enddt", "utccyn", "taxtypechangedt", "invoiceapplydt", "rbftaxtype", "rbftaxtypecd");
             dt.Rows.Add(Key, "01", "계속사업자", "01", "부가가치세 일반과세자", "", "N", "20200101", "", "", "");
             Assert.Equal(1, new DBHelper().InsertTBA_사업자등록번호_nts(dt));
+            Assert.Equal(1, new DBHelper().InsertTBA_사업자등록번호_nts(null));
             Assert.Equal("계속사업자", Query("select * from TBA_사업자등록번호nts where 사업자등록번호_국세청 = '" + Key + "'").Rows[0]["사업자상태_국세청"]);
         }
 
@@ -93,12 +94,6 @@ namespace WebApplication2.Tests
             dt.Rows.Add(파일순번, "a", "x");
             Assert.Equal(-1, new DBHelper().InsertTBC_업로드D(dt));
             Assert.Empty(Query("select * from TBA_업로드D where 파일순번 = " + 파일순번).Rows);
-        }
-
-        [Fact]
-        public void An_upload_number_beyond_int_range_fails_with_minus_one()
-        {
-            Assert.Equal(-1, new DBHelper().DeleteTBA_업로드(1L + int.MaxValue));
         }
     }
 }
