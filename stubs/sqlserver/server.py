@@ -85,7 +85,7 @@ class Connection(socketserver.StreamRequestHandler):
         self.db = sqlite3.connect(DATABASE, timeout=30)
         self.table = None
         while True:
-            kind, parts = None, []
+            parts = []
             while not parts or not status & 1:
                 head = self.rfile.read(8)
                 if len(head) < 8:
