@@ -44,8 +44,6 @@ namespace WebApplication2
                 ConnectionOpen();
                 SqlDataAdapter oAdapter = new SqlDataAdapter(query,this.connectionObj);
                 oAdapter.Fill(oDt);
-                // If Fill throws, this close is skipped and the connection stays open; the next
-                // Open on the same instance will then fail.
                 ConnectionClose();
 
                 return oDt;
@@ -53,6 +51,7 @@ namespace WebApplication2
             catch(Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                ConnectionClose();
                 return null;
             }
         }
@@ -82,6 +81,7 @@ namespace WebApplication2
             catch(Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                ConnectionClose();
                 return null;
             }
         }
@@ -252,6 +252,7 @@ namespace WebApplication2
             catch(Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                ConnectionClose();
                 return -1;
             }
 
@@ -289,6 +290,7 @@ namespace WebApplication2
             catch(Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                ConnectionClose();
                 nReturn = -1;
             }
 
@@ -307,9 +309,7 @@ namespace WebApplication2
             {
                 SqlCommand cmd = new SqlCommand("SP_TBA_업로드_삭제", connectionObj);
                 cmd.CommandType = CommandType.StoredProcedure;
-                // The parameter is declared as Int although the argument is long, so a file number
-                // beyond the Int32 range fails when the command runs and the method returns -1.
-                cmd.Parameters.Add("@IN_파일순번", SqlDbType.Int).Value = 파일순번;
+                cmd.Parameters.Add("@IN_파일순번", SqlDbType.BigInt).Value = 파일순번;
                 cmd.Parameters.Add("@nReturn", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
 
                 ConnectionOpen();
@@ -322,6 +322,7 @@ namespace WebApplication2
             catch(Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                ConnectionClose();
                 nReturn = -1;
             }
 
@@ -340,7 +341,7 @@ namespace WebApplication2
             {
                 SqlCommand cmd = new SqlCommand("SP_TBA_업로드_수정", connectionObj);
                 cmd.CommandType = CommandType.StoredProcedure;
-                cmd.Parameters.Add("@IN_파일순번", SqlDbType.Int).Value = 파일순번;
+                cmd.Parameters.Add("@IN_파일순번", SqlDbType.BigInt).Value = 파일순번;
                 cmd.Parameters.Add("@IN_작성자", SqlDbType.NVarChar).Value = 작성자;
                 cmd.Parameters.Add("@IN_비고", SqlDbType.NVarChar).Value = 비고;
                 cmd.Parameters.Add("@nReturn", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
@@ -355,6 +356,7 @@ namespace WebApplication2
             catch(Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                ConnectionClose();
                 nReturn = -1;
             }
 
@@ -420,6 +422,7 @@ namespace WebApplication2
             catch(Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                ConnectionClose();
                 nReturn = -1;
             }
 
@@ -455,6 +458,7 @@ namespace WebApplication2
             catch(Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                ConnectionClose();
                 nReturn = -1;
             }
 
@@ -521,6 +525,7 @@ namespace WebApplication2
             catch (Exception e)
             {
                 System.Console.WriteLine(e.Message);
+                ConnectionClose();
                 nReturn = -1;
             }
 

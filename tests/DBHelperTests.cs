@@ -23,10 +23,11 @@ namespace WebApplication2.Tests
         [Fact]
         public void Sql_text_returns_its_first_result_and_null_when_it_fails()
         {
-            Assert.Equal("x", new DBHelper().GetDataTable("select 'x' as a, 2 as b").Rows[0]["a"]);
-            Assert.Equal(2, Convert.ToInt32(new DBHelper().GetDataSet("select 'x' as a, 2 as b").Tables[0].Rows[0]["b"]));
-            Assert.Null(new DBHelper().GetDataTable("select * from no_such_table"));
-            Assert.Null(new DBHelper().GetDataSet("select * from no_such_table"));
+            DBHelper db = new DBHelper();
+            Assert.Null(db.GetDataTable("select * from no_such_table"));
+            Assert.Equal("x", db.GetDataTable("select 'x' as a, 2 as b").Rows[0]["a"]);
+            Assert.Null(db.GetDataSet("select * from no_such_table"));
+            Assert.Equal(2, Convert.ToInt32(db.GetDataSet("select 'x' as a, 2 as b").Tables[0].Rows[0]["b"]));
         }
 
         [Fact]
@@ -42,10 +43,11 @@ namespace WebApplication2.Tests
         {
             DataTable dt = Table("bno", "cno", "company", "statuscd", "status", "taxtypecd", "taxtype", "enddt");
             dt.Rows.Add(Key, "110111", "한국상사", "01", "계속사업자", "01", "일반과세자", "");
-            Assert.Equal(1, new DBHelper().InsertTBA_사업자등록번호(dt));
-            Assert.Equal("한국상사", Assert.Single(new DBHelper().SelectData_nosjc(Key).Select())["상호"]);
+            DBHelper db = new DBHelper();
+            Assert.Equal(1, db.InsertTBA_사업자등록번호(dt));
             dt.Columns.Remove("enddt");
-            Assert.Equal(-1, new DBHelper().InsertTBA_사업자등록번호(dt));
+            Assert.Equal(-1, db.InsertTBA_사업자등록번호(dt));
+            Assert.Equal("한국상사", Assert.Single(db.SelectData_nosjc(Key).Select())["상호"]);
         }
 
         [Fact]
@@ -60,8 +62,12 @@ namespace WebApplication2.Tests
         {
             DataTable dt = Table("bno", "bsttcd", "bstt", "taxtypecd", "taxtype", "enddt", "utccyn", "taxtypechangedt", "invoiceapplydt", "rbftaxtype", "rbftaxtypecd");
             dt.Rows.Add(Key, "01", "계속사업자", "01", "부가가치세 일반과세자", "", "N", "20200101", "", "", "");
-            Assert.Equal(1, new DBHelper().InsertTBA_사업자등록번호_nts(dt));
-            Assert.Equal(1, new DBHelper().InsertTBA_사업자등록번호_nts(null));
+            DataTable missing = Table("bno");
+            missing.Rows.Add(Key);
+            DBHelper db = new DBHelper();
+            Assert.Equal(-1, db.InsertTBA_사업자등록번호_nts(missing));
+            Assert.Equal(1, db.InsertTBA_사업자등록번호_nts(dt));
+            Assert.Equal(1, db.InsertTBA_사업자등록번호_nts(null));
             Assert.Equal("계속사업자", Query("select * from TBA_사업자등록번호nts where 사업자등록번호_국세청 = '" + Key + "'").Rows[0]["사업자상태_국세청"]);
         }
 
@@ -89,11 +95,13 @@ namespace WebApplication2.Tests
         [Fact]
         public void Upload_rows_with_a_column_number_that_is_not_a_number_are_not_written()
         {
-            long 파일순번 = new DBHelper().InsertTBC_업로드H("bad.xlsx", "1", "/uploads/bad.xlsx");
+            DBHelper db = new DBHelper();
+            long 파일순번 = db.InsertTBC_업로드H("bad.xlsx", "1", "/uploads/bad.xlsx");
             DataTable dt = Table("파일순번", "Column0", "ColumnX");
             dt.Rows.Add(파일순번, "a", "x");
-            Assert.Equal(-1, new DBHelper().InsertTBC_업로드D(dt));
+            Assert.Equal(-1, db.InsertTBC_업로드D(dt));
             Assert.Empty(Query("select * from TBA_업로드D where 파일순번 = " + 파일순번).Rows);
+            Assert.Equal(1, db.DeleteTBA_업로드(파일순번));
         }
     }
 }
