@@ -154,7 +154,7 @@ namespace WebApplication2
 
             return oDt;
         }
-
+        
         /// <summary>
         /// Lists the notices of a company code; an empty code lists every notice. Returns null on error.
         /// </summary>
@@ -214,7 +214,8 @@ namespace WebApplication2
                 ConnectionClose();
             }
             return oDt;
-        }        
+        }
+
         /// <summary>
         /// Bulk-copies uploaded spreadsheet rows into TBA_업로드D. The table needs a 파일순번 column and
         /// columns named "Column" plus a number. Returns 1 on success and -1 on any failure.
