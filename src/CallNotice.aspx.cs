@@ -23,9 +23,7 @@ namespace WebApplication2
         protected void BindList(string 회사코드)
         {
             localhost.WebService1 서비스 = new localhost.WebService1();
-            DataTable dt = new DataTable();
-
-            dt = 서비스.CC_NPOCS_DEV_공지사항조회(회사코드);
+            DataTable dt = 서비스.CC_NPOCS_DEV_공지사항조회(회사코드);
 
             // When the service returns null the grid is not rebound and keeps its previous rows.
             if(dt!=null)

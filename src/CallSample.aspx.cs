@@ -24,9 +24,7 @@ namespace WebApplication2
         protected void BindList(string certs_drive)
         {
             localhost.WebService1 서비스 = new localhost.WebService1();
-            DataTable dt = new DataTable();
-
-            dt = 서비스.SelectCertificates(certs_drive);
+            DataTable dt = 서비스.SelectCertificates(certs_drive);
 
             // A null result leaves the grid showing whatever it held before.
             if(dt!=null)
