@@ -125,7 +125,7 @@ namespace WebApplication2
         /// Looks up stored registration rows by business registration number. Returns null on error
         /// and always closes the connection.
         /// </summary>
-        public DataTable SelectData_nosjc(string p사업자등록번호)
+        public DataTable SelectData_사업자등록번호(string p사업자등록번호)
         {
             DataTable oDt = new DataTable();
             try

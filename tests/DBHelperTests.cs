@@ -47,7 +47,7 @@ namespace WebApplication2.Tests
             Assert.Equal(1, db.InsertTBA_사업자등록번호(dt));
             dt.Columns.Remove("enddt");
             Assert.Equal(-1, db.InsertTBA_사업자등록번호(dt));
-            Assert.Equal("한국상사", Assert.Single(db.SelectData_nosjc(Key).Select())["상호"]);
+            Assert.Equal("한국상사", Assert.Single(db.SelectData_사업자등록번호(Key).Select())["상호"]);
         }
 
         [Fact]
